@@ -16,6 +16,7 @@ namespace SYDALIX
 
             Assert.Matches("^[0-9A-F]{2}(:[0-9A-F]{2})*$", mac);
             Assert.Contains(NetworkInterface.GetAllNetworkInterfaces(), nic => nic.OperationalStatus == OperationalStatus.Up
+                && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback
                 && string.Join(":", nic.GetPhysicalAddress().GetAddressBytes().Select(b => b.ToString("X2"))) == mac);
         }
 
