@@ -23,7 +23,7 @@ namespace SYDALIX
                         string mac = "";
                         for (int i = 0; i < bytes.Length; i++)
                         {
-                            mac = mac + String.Format("{0}", bytes[i].ToString("X2"));
+                            mac = mac + bytes[i].ToString("X2");
                             if (i != bytes.Length - 1)
                             {
                                 mac = mac + ":";
