@@ -9,7 +9,7 @@ namespace SYDALIX
     {
         public string GetMacAddress()
         {
-            string macAddresses = "";
+            string macAddress = "";
 
             NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
             if (nics != null && nics.Length > 0)
@@ -31,12 +31,12 @@ namespace SYDALIX
                         }
                         if (!string.IsNullOrEmpty(mac))
                         {
-                            macAddresses = mac;
+                            macAddress = mac;
                             break;
                         }
                     }
             }
-            return macAddresses;
+            return macAddress;
         }
 
 
